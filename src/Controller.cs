@@ -43,6 +43,8 @@ public class Controller : MonoBehaviour
         aud = GetComponent<AudioSource>();
         shootcode = ShootPos.GetComponent<PlayerShoot>();
         rb = GetComponent<Rigidbody>();
+        // Until PlayerMove finds a live hook, the Hook prefab's HookCode (never Stuck) stands in.
+        hookcode = Hook.GetComponent<HookCode>();
         // Starts at the inspector SlowMo value; SlowMotion clamps it to 0.065–1 from the first
         // frame.
         Time.timeScale = SlowMo;
@@ -171,8 +173,6 @@ public class Controller : MonoBehaviour
     /// </summary>
     private void OnCollisionStay(Collision col)
     {
-        // hookcode is only assigned once a hook exists, so this read depends on a hook having been
-        // fired first.
         if(col.collider.tag == "Floor" && hookcode.Stuck == false)
         {
             rb.velocity = Vector3.zero;
