@@ -310,6 +310,7 @@ public class Controller : MonoBehaviour
         uitext.text = "R to Retry";
         yield return new WaitForSecondsRealtime(1f);
         uitext.text = "Hook";
+        yield return new WaitForSecondsRealtime(1f);
         StartCoroutine("SuperHook");    
     }
    
