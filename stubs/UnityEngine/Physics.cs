@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's physics (Rigidbody, BoxCollider, Collision, Physics.Raycast),
-// written from what src/ calls: plain, with no solver. A body moves by its velocity, which forces
-// and gravity (where used) change each fixed step; boxes are axis-aligned and never push each
-// other apart; overlapping boxes, one of them on a body, send OnCollisionEnter and then
+// written from what src/ calls: plain, with no solver. Each fixed step a body moves by its
+// velocity, then forces and gravity (where used) change it, so a body whose velocity a collision
+// message zeroes stays put; boxes are axis-aligned and never push each other apart; overlapping boxes, one of them on a body, send OnCollisionEnter and then
 // OnCollisionStay to both sides. It leaves out friction, drag, joints, layers and triggers'
 // own messages.
 using System.Collections.Generic;
@@ -32,14 +32,14 @@ namespace UnityEngine
                 transform.position = target;
                 moveTo = null;
             }
-            velocity += (force * (1f / mass) + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
-            angularVelocity += torque * (dt / mass);
-            force = torque = Vector3.zero;
             transform.position += velocity * dt;
             if (constraints == RigidbodyConstraints.None && angularVelocity.magnitude > 0)
             {
                 transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
             }
+            velocity += (force * (1f / mass) + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+            angularVelocity += torque * (dt / mass);
+            force = torque = Vector3.zero;
         }
     }
 
