@@ -140,7 +140,7 @@ public static class Scenes
         {
             UnityEngine.Object.Instantiate(pickups[i], Around(angles[i], 5, 1.55f), Quaternion.identity).name = pickups[i].name;
         }
-        GameObject window = Make("Window", "Breakable", Around(-30, 6, 1.5f), new Vector3(2, 2, 0.2f));
+        GameObject window = Make("Window", "Breakable", Around(-30, 6, 1.5f), new Vector3(2, 2, 1));
         window.AddComponent<Rigidbody>();
         window.AddComponent<WindowShatter>().ShatterWindow = shattered;
         if (end.tutorial)
