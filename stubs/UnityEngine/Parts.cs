@@ -32,7 +32,6 @@ namespace UnityEngine
         Vector3[] positions;
 
         public void SetPosition(int index, Vector3 position) => (positions ??= new Vector3[2])[index] = position;
-        public Vector3 GetPosition(int index) => positions[index];
     }
 
     public class Renderer : Component { }
