@@ -47,8 +47,8 @@ public static class Game
         string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string rest = string.Join(" ", word.Skip(1));
         bool key = Enum.TryParse(rest, true, out KeyCode code) && !char.IsDigit(rest[0]);
-        bool numbers = word.Skip(1).All(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out _));
-        float[] n = numbers ? word.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray() : null;
+        float[] n = word.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : float.NaN).ToArray();
+        bool numbers = !n.Any(float.IsNaN);
         switch (word.Length == 0 || word[0].StartsWith("#") ? "" : word[0])
         {
             case "":

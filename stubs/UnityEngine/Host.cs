@@ -166,7 +166,8 @@ namespace UnityEngine
         static void Send(string message)
         {
             inFixed = false;
-            foreach (Behaviour b in Behaviours())
+            List<Behaviour> behaviours = Behaviours();
+            foreach (Behaviour b in behaviours)
             {
                 if (!b.started && b.enabled)
                 {
@@ -175,7 +176,7 @@ namespace UnityEngine
                 }
             }
             inFixed = message == "FixedUpdate";
-            foreach (Behaviour b in Behaviours())
+            foreach (Behaviour b in behaviours)
             {
                 if (b.started && b.enabled)
                 {
