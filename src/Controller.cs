@@ -245,7 +245,7 @@ public class Controller : MonoBehaviour
         float X = Input.GetAxis("Horizontal");
         float Y = Input.GetAxis("Vertical");
 
-        Vector3 move = new Vector3(X, 0, Y);
+        Vector3 move = transform.right * X + transform.forward * Y;
 
         if (Grounded == false)
         {

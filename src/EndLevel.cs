@@ -221,6 +221,7 @@ public class EndLevel : MonoBehaviour {
         text.text = "MERCY";
         Aud.pitch = 0.95f;
         Aud.Play();
+        yield return new WaitForSecondsRealtime(0.1f);
         text.text = "";
         yield return new WaitForSecondsRealtime(0.1f);
 
@@ -232,6 +233,7 @@ public class EndLevel : MonoBehaviour {
         text.text = "MERCY";
         Aud.pitch = 0.95f;
         Aud.Play();
+        yield return new WaitForSecondsRealtime(0.1f);
         text.text = "";
         yield return new WaitForSecondsRealtime(2.5f);
 
@@ -386,8 +388,9 @@ public class EndLevel : MonoBehaviour {
         timer -= (1.5f) * Time.deltaTime;
 
 
-        // Rounds Timer to two decimals each frame, so the display reads like "Time12.35".
-        Timer = Mathf.Round(Timer * 100.0f) / 100.0f;
+        // Timer rounded to two decimals for the display, so it reads like "Time12.35"; Timer
+        // itself keeps the exact time.
+        float Shown = Mathf.Round(Timer * 100.0f) / 100.0f;
 
 
         // The tag is searched every frame, and the level counts as complete when the result is
@@ -399,7 +402,7 @@ public class EndLevel : MonoBehaviour {
             // enemies remain.
             Timer = Timer + 0 * Time.unscaledDeltaTime;
             LevelComplete = true;
-            text.text = "Time" + Timer;
+            text.text = "Time" + Shown;
 
             if (Input.GetButtonDown("Jump"))
             {

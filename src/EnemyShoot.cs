@@ -113,21 +113,20 @@ public class EnemyShoot : MonoBehaviour
         yield return new WaitForSeconds(ShootTimer);
         enemycode.anim.SetBool("RifleShoot", true);
 
-        // The offset is read before any new random value, so all six pellets share one spawn point
-        // using the previous volley's last offset.
-        Vector3 ShootPos = new Vector3(transform.position.x + ShotgunRand, transform.position.y + ShotgunRand, transform.position.z + ShotgunRand);
+        // Each pellet spawns at its own new random offset from ShootPos.
+        Vector3 ShootPos = transform.position;
         ShotgunRand = Random.Range(0f, 0.5f);
-        Instantiate(Bullet, ShootPos, transform.rotation);
+        Instantiate(Bullet, ShootPos + new Vector3(ShotgunRand, ShotgunRand, ShotgunRand), transform.rotation);
         ShotgunRand = Random.Range(0f, 0.5f);
-        Instantiate(Bullet, ShootPos, transform.rotation);
+        Instantiate(Bullet, ShootPos + new Vector3(ShotgunRand, ShotgunRand, ShotgunRand), transform.rotation);
         ShotgunRand = Random.Range(0f, 0.5f);
-        Instantiate(Bullet, ShootPos, transform.rotation);
+        Instantiate(Bullet, ShootPos + new Vector3(ShotgunRand, ShotgunRand, ShotgunRand), transform.rotation);
         ShotgunRand = Random.Range(0f, 0.5f);
-        Instantiate(Bullet, ShootPos, transform.rotation);
+        Instantiate(Bullet, ShootPos + new Vector3(ShotgunRand, ShotgunRand, ShotgunRand), transform.rotation);
         ShotgunRand = Random.Range(0f, 0.5f);
-        Instantiate(Bullet, ShootPos, transform.rotation);
+        Instantiate(Bullet, ShootPos + new Vector3(ShotgunRand, ShotgunRand, ShotgunRand), transform.rotation);
         ShotgunRand = Random.Range(0f, 0.5f);
-        Instantiate(Bullet, ShootPos, transform.rotation);
+        Instantiate(Bullet, ShootPos + new Vector3(ShotgunRand, ShotgunRand, ShotgunRand), transform.rotation);
         StopCoroutine("ShotgunSpread");
 
     }

@@ -11,6 +11,7 @@ public class HookCode : MonoBehaviour
     public float speed;
     GameObject Bullet;
     bool Bulletstuck;
+    bool EnemyBulletstuck;
 
     BoxCollider bcol;
     LineRenderer line;
@@ -31,9 +32,9 @@ public class HookCode : MonoBehaviour
         line.SetPosition(0, gameObject.transform.position);
         line.SetPosition(1, Player.transform.position);
 
-        // Holding Jump marks the hook held; releasing it destroys the hook, so every hook lives
-        // only while the button is down.
-        if(Input.GetButton("Jump"))
+        // Holding Jump marks the hook held, unless it rides an enemy bullet; releasing it destroys
+        // the hook, so every hook lives only while the button is down.
+        if(Input.GetButton("Jump") && EnemyBulletstuck == false)
         {
             Stuck = true;
         }
@@ -84,6 +85,7 @@ public class HookCode : MonoBehaviour
             // Hooking an enemy bullet rides it but is not counted as stuck, so the player is not
             // pulled.
             Stuck = false;
+            EnemyBulletstuck = true;
             Bulletstuck = true;
             bcol.isTrigger = true;
 

@@ -1,5 +1,6 @@
 // One short test for each job of the game, numbered as the job list numbers them.
 using System;
+using System.Linq;
 using Fungus;
 using UnityEngine;
 using Xunit;
@@ -16,6 +17,10 @@ public class JobTests
         Assert.True(Tagged("Player").transform.position.z > 3);
         Play("up space");
         Assert.Null(Tagged("Hook"));
+        // In the air, Vertical steers along the way the player faces, here turned to +x.
+        float x = Tagged("Player").transform.position.x;
+        Play("mouse 22.5 0", "move 0 1", "wait 0.2");
+        Assert.True(Tagged("Player").transform.position.x > x + 0.1f);
     }
 
     [Fact]
@@ -24,9 +29,13 @@ public class JobTests
         Game.Start("OpeningScene");
         Play("wait 0.1", "mouse 3.75 -0.7");
         Until(() => Tagged("EnemyBullet") != null && Tagged("EnemyBullet").transform.position.z < 8, 30);
+        Vector3 stand = Tagged("Player").transform.position;
         Play("down space", "wait 0.1");
         Assert.Equal(Tagged("EnemyBullet").transform.position.ToString(), Tagged("Hook").transform.position.ToString());
         Assert.Equal(40f, Part<BulletCode>("EnemyBullet").Speed);
+        // Jump is still held, but a ride on an enemy bullet does not pull the player.
+        Play("wait 0.5");
+        Assert.Equal(stand.ToString(), Tagged("Player").transform.position.ToString());
         Until(() => Tagged("EnemyBullet") == null, 30);
         Play("wait 0.02");
         Assert.Null(Tagged("Hook"));
@@ -131,6 +140,10 @@ public class JobTests
         GameObject shot = Tagged("EnemyBullet");
         Assert.NotNull(shot);
         Assert.True(Vector3.Distance(shot.transform.forward, (Tagged("Player").transform.position - shot.transform.position).normalized) < 0.1f);
+        // Enclosure's enemy carries the shotgun: its six pellets spawn at six points.
+        Game.Start("Enclosure");
+        Until(() => Tagged("EnemyBullet") != null, 30);
+        Assert.Equal(6, GameObject.FindGameObjectsWithTag("EnemyBullet").Select(b => b.transform.position.x).Distinct().Count());
     }
 
     [Fact]
