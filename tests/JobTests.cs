@@ -1,4 +1,4 @@
-// One short test for each job of the game, numbered as the job list numbers them.
+// One short test for each job of the game.
 using System;
 using System.Linq;
 using Fungus;
@@ -9,7 +9,7 @@ using static Session;
 public class JobTests
 {
     [Fact]
-    public void J01_GrappleHooksTheWallPullsThePlayerAndLetsGo()
+    public void GrappleHooksTheWallPullsThePlayerAndLetsGo()
     {
         Game.Start("OpeningScene");
         Play("wait 0.1", "mouse 0 5", "down space", "wait 1");
@@ -24,7 +24,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J02_HookRidesAnEnemyBulletAndGoesWithIt()
+    public void HookRidesAnEnemyBulletAndGoesWithIt()
     {
         Game.Start("OpeningScene");
         Play("wait 0.1", "mouse 3.75 -0.7");
@@ -42,7 +42,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J03_MouseTurnsThePlayerAndTiltsTheCameraWithinRange()
+    public void MouseTurnsThePlayerAndTiltsTheCameraWithinRange()
     {
         Game.Start("OpeningScene");
         Play("wait 0.1", "mouse 5 -100");
@@ -52,7 +52,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J04_TimeSlowsWhenIdleAndSpeedsUpWhileSwingingWithPitchFollowing()
+    public void TimeSlowsWhenIdleAndSpeedsUpWhileSwingingWithPitchFollowing()
     {
         Game.Start("OpeningScene");
         Play("wait 2");
@@ -69,7 +69,7 @@ public class JobTests
     [InlineData("ShotGun", "15", 1, 2)]
     [InlineData("MachineGun", "-15", 3, 15)]
     [InlineData("Bat", "-22.5", 4, 12)]
-    public void J05_HookedPickupArmsThePlayerAndIsGone(string tag, string turn, int weapon, float ammo)
+    public void HookedPickupArmsThePlayerAndIsGone(string tag, string turn, int weapon, float ammo)
     {
         Game.Start("OpeningScene");
         Play("wait 0.1", $"mouse {turn} 0", "tap space", "wait 0.5");
@@ -81,7 +81,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J06_Fire1ShootsTheHandGunAndCostsAmmo()
+    public void Fire1ShootsTheHandGunAndCostsAmmo()
     {
         Game.Start("OpeningScene");
         ArmWithHandGun();
@@ -94,7 +94,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J07_Fire2ThrowsTheWeaponAndDisarms()
+    public void Fire2ThrowsTheWeaponAndDisarms()
     {
         Game.Start("OpeningScene");
         ArmWithHandGun();
@@ -106,7 +106,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J08_BulletFliesStraightAndEndsOnTheWall()
+    public void BulletFliesStraightAndEndsOnTheWall()
     {
         Game.Start("OpeningScene");
         ArmWithHandGun();
@@ -121,7 +121,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J09_EnemyWalksTowardThePointBelowThePlayer()
+    public void EnemyWalksTowardThePointBelowThePlayer()
     {
         Game.Start("OpeningScene");
         Play("wait 0.1");
@@ -131,7 +131,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_EnemyShootsAtThePlayerAfterShootTimer()
+    public void EnemyShootsAtThePlayerAfterShootTimer()
     {
         Game.Start("OpeningScene");
         Play("wait 5");
@@ -147,7 +147,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_ShotEnemyDropsItsGunLeavesARagdollAndIsGone()
+    public void ShotEnemyDropsItsGunLeavesARagdollAndIsGone()
     {
         Game.Start("OpeningScene");
         KillEnemy();
@@ -158,7 +158,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_EnemyBulletKillsThePlayerAndRRestarts()
+    public void EnemyBulletKillsThePlayerAndRRestarts()
     {
         Game.Start("OpeningScene");
         Play("wait 30");
@@ -173,7 +173,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_LevelOpensWithItsWordsShowsTheTimeAndJumpLoadsTheNext()
+    public void LevelOpensWithItsWordsShowsTheTimeAndJumpLoadsTheNext()
     {
         Game.Start("Enclosure");
         Assert.Equal(new[] { "Kill", "Them", "All", "" }, Watch(() => Hud, 0.7f));
@@ -186,7 +186,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_TutorialRepeatsKillHimThenPlaysItsLinesAndLoadsTheNextScene()
+    public void TutorialRepeatsKillHimThenPlaysItsLinesAndLoadsTheNextScene()
     {
         Game.Start("Tutorial Final");
         Assert.Equal(new[] { "", "Kill", "Him", "", "Kill" }, Watch(() => Hud, 2.5f));
@@ -197,7 +197,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_TransitionLeadsToTheEndWhichClosesOnTheCredits()
+    public void TransitionLeadsToTheEndWhichClosesOnTheCredits()
     {
         Game.Start("Transition");
         Func<string> screen = () => Named("Screen").GetComponent<UnityEngine.UI.Text>().text;
@@ -210,7 +210,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_MenuButtonsLoadTheirScenes()
+    public void MenuButtonsLoadTheirScenes()
     {
         Game.Start("TitleScreen");
         Play("click levelSelection");
@@ -223,7 +223,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_BulletBreaksTheWindowIntoItsShatteredCopy()
+    public void BulletBreaksTheWindowIntoItsShatteredCopy()
     {
         ShootTheWindow();
         Assert.Null(Named("Window"));
@@ -231,7 +231,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J18_ShatteredWindowIsPushedBackward()
+    public void ShatteredWindowIsPushedBackward()
     {
         ShootTheWindow();
         GameObject shards = Named("ShatteredWindow(Clone)");
@@ -248,7 +248,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J19_BreakLeavesTheWhileLoopAfterItsEnd()
+    public void BreakLeavesTheWhileLoopAfterItsEnd()
     {
         Block block = NewBlock();
         Add<While>(block, 0);
